@@ -28,11 +28,11 @@ public class EventDispatcher
 
     protected void dispatch(string eventName, object data)
     {
+        CEvent e = new CEvent();
+        e.dispatcher = this;
+        e.data = data;
         foreach (KeyValuePair<string, Action<CEvent>> listener in listeners.ToArray())
         {
-            CEvent e = new CEvent();
-            e.dispatcher = this;
-            e.data = data;
             if (listener.Key == eventName) listener.Value(e);
         }
     }

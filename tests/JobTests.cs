@@ -191,6 +191,9 @@ public class JobTests
         Assert.True(car.isUseN2O);
         Assert.Equal(2f, GameDate.speedMultiple);
         Assert.InRange(car.N2O, 85, 95);
+        float z = car.transform.position.z;
+        Host.Frame(1f / 30);
+        Assert.Equal(car.speed * 2 / 30, car.transform.position.z - z, 3);
         Run(5);
         Assert.False(car.isUseN2O);
         Assert.Equal(1f, GameDate.speedMultiple);
