@@ -19,10 +19,11 @@ public static class Example
             foreach (PropsType type in new[] { PropsType.Gold, PropsType.N2O, PropsType.Invincible, PropsType.Magnet })
             {
                 GameObject prop = new GameObject(type.ToString());
-                prop.AddComponent<Props>().propsType = type;
+                Props props = prop.AddComponent<Props>();
+                props.propsType = type;
                 prop.AddComponent<BoxCollider>().isTrigger = true;
-                prop.GetComponent<Props>().modelObj = Child(prop, "ModelObj");
-                prop.GetComponent<Props>().modelObj.AddComponent<RotateObject>().rotateDir = new Vector3(0, 180, 0);
+                props.modelObj = Child(prop, "ModelObj");
+                props.modelObj.AddComponent<RotateObject>().rotateDir = new Vector3(0, 180, 0);
                 Host.Resource("Props/" + type, prop);
             }
             foreach (string clip in new[] { "GameMusice", "N2O", "Gold" })

@@ -469,7 +469,7 @@ namespace UnityEngine
         {
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject copy = Clone(original, map);
-            foreach (Component c in map.Values.OfType<Component>().ToList())
+            foreach (Component c in map.Values.OfType<Component>().Where(c => !(c is Transform)).ToList())
             {
                 for (Type type = c.GetType(); type != typeof(Component); type = type.BaseType)
                 {
