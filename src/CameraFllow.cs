@@ -5,9 +5,9 @@ public class CameraFllow : MonoBehaviour
     private void Start()
     {
         target = GameManger.getCurCar.transform;
-        startDir = base.transform.position - target.position;
-        toPosX = (toPosZ = base.transform.position);
-        myTransform = base.transform;
+        startDir = transform.position - target.position;
+        toPosX = toPosZ = transform.position;
+        myTransform = transform;
     }
 
     private void LateUpdate()
@@ -16,19 +16,19 @@ public class CameraFllow : MonoBehaviour
         {
             if (Time.time - time >= 0.6f)
             {
-                if (fllowSpeed < 28f)
+                if (followSpeed < 28f)
                 {
-                    fllowSpeed += (30f - fllowSpeed) * Time.deltaTime * 10f;
+                    followSpeed += (30f - followSpeed) * Time.deltaTime * 10f;
                 }
                 else
                 {
-                    fllowSpeed = 28f;
+                    followSpeed = 28f;
                 }
                 Vector3 destination = target.position + startDir;
                 toPosX += (destination - toPosX) * Time.deltaTime * 6f;
-                if (fllowSpeed != 28f)
+                if (followSpeed != 28f)
                 {
-                    toPosZ += (destination - toPosZ) * Time.deltaTime * fllowSpeed;
+                    toPosZ += (destination - toPosZ) * Time.deltaTime * followSpeed;
                 }
                 else
                 {
@@ -55,7 +55,7 @@ public class CameraFllow : MonoBehaviour
 
     private float time;
 
-    private float fllowSpeed;
+    private float followSpeed;
 
     private Transform targetPos;
 }
