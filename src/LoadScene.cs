@@ -93,14 +93,14 @@ public class LoadScene : MonoBehaviour
     {
         int trackNumber = Random.Range(0, 4);//车轨道
         float posZ = Random.Range(20, 80);//车坐标Z
-        float PosX = (trackNumber - 2) * 6.5f + 3.25f;
+        float posX = (trackNumber - 2) * 6.5f + 3.25f;
         float myPosZ = posZ + GameManger.getCurCar.transform.position.z;
 
         if (inSceneCar.Count > 0) { myPosZ = posZ + inSceneCar[inSceneCar.Count - 1].transform.position.z; }
 
 
         Car car = ObjectPool.AddCar(GameManger.getCarContainer.GetRandomEnemyCar(),
-            new Vector3(PosX, 0, myPosZ));
+            new Vector3(posX, 0, myPosZ));
         car.SetTrackNumber(trackNumber);
         inSceneCar.Add(car);
 
@@ -148,11 +148,11 @@ public class LoadScene : MonoBehaviour
         {
             if (inter.getSceneCar[i] != obj)
             {
-                float x = inter.getSceneCar[i].transform.position.z -
+                float z = inter.getSceneCar[i].transform.position.z -
                     obj.transform.position.z;
-                float z = Mathf.Abs(inter.getSceneCar[i].transform.position.x -
+                float x = Mathf.Abs(inter.getSceneCar[i].transform.position.x -
                     obj.transform.position.x);
-                if (x < dir && x > 0 && z < 1)
+                if (z < dir && z > 0 && x < 1)
                 {
                     return true;
                 }
