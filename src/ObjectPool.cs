@@ -17,17 +17,17 @@ public class ObjectPool
             objectPool = go;
 
             //金币
-            GameObject numberObj_0 = Resources.Load("Props/Gold", typeof(GameObject)) as GameObject;
-            InitAddObject(ObjectType.Props, numberObj_0, 40);
+            GameObject goldObj = Resources.Load("Props/Gold", typeof(GameObject)) as GameObject;
+            InitAddObject(ObjectType.Props, goldObj, 40);
 
-            GameObject numberObj_1 = Resources.Load("Props/N2O", typeof(GameObject)) as GameObject;
-            InitAddObject(ObjectType.Props, numberObj_1, 4);
+            GameObject N2OObj = Resources.Load("Props/N2O", typeof(GameObject)) as GameObject;
+            InitAddObject(ObjectType.Props, N2OObj, 4);
 
-            GameObject numberObj_2 = Resources.Load("Props/Invincible", typeof(GameObject)) as GameObject;
-            InitAddObject(ObjectType.Props, numberObj_2, 4);
+            GameObject invincibleObj = Resources.Load("Props/Invincible", typeof(GameObject)) as GameObject;
+            InitAddObject(ObjectType.Props, invincibleObj, 4);
 
-            GameObject numberObj_3 = Resources.Load("Props/Magnet", typeof(GameObject)) as GameObject;
-            InitAddObject(ObjectType.Props, numberObj_3, 4);
+            GameObject magnetObj = Resources.Load("Props/Magnet", typeof(GameObject)) as GameObject;
+            InitAddObject(ObjectType.Props, magnetObj, 4);
         }
     }
 
