@@ -15,18 +15,18 @@ public class Road : MonoBehaviour {
 		return _connectRoads[Random.Range(0,_connectRoads.Count)];
 	}
 
-	public Road GetConnectRoad(int inex){
-		if(inex < _connectRoads.Count){
-			return _connectRoads[inex];
+	public Road GetConnectRoad(int index){
+		if(index < _connectRoads.Count){
+			return _connectRoads[index];
 		}
 		return null;
 	}
 
-	public void AddConnectRoad(Road roadName)
+	public void AddConnectRoad(Road road)
 	{
-		if(!_connectRoads.Contains(roadName))
+		if(!_connectRoads.Contains(road))
 		{
-			_connectRoads.Add(roadName);
+			_connectRoads.Add(road);
 		}
 		else
 		{
@@ -45,9 +45,9 @@ public class Road : MonoBehaviour {
 		}
 	}
 	
-	public void RemoveConnectRoad(Road roadName)
+	public void RemoveConnectRoad(Road road)
 	{
-		_connectRoads.Remove(roadName);
+		_connectRoads.Remove(road);
 	}
 	
 	public void ClearConnectRoads()
