@@ -128,7 +128,7 @@ public class GameManger : MonoBehaviour
             inter.carEffects.invincibleObj.transform.Find("ModelObj").gameObject.SetActive(true);
         }
     }
-    public static void DoManger()
+    public static void DoMagnet()
     {
         inter.magnetTime = Time.time;
         Props.isMagnet = true;

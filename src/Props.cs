@@ -89,7 +89,7 @@ public class Props : MonoBehaviour {
 			ObjectPool.HideObject(ObjectType.Props,gameObject);
 			break;
 		case PropsType.Magnet:
-			GameManger.DoManger();
+			GameManger.DoMagnet();
 			ObjectPool.HideObject(ObjectType.Props,gameObject);
 			break;
 		}
