@@ -105,8 +105,6 @@ public class RateManger : MonoBehaviour
 			number = 0;
 			break;
 		}		
-		
-		string data = e.data.ToString();
 	}
 	
 }
