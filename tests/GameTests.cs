@@ -4,15 +4,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, then the rules they rest on, on the example's scenes and prefabs.
+/// A test for each thing the game does, then the rules they rest on, on the example's scenes and prefabs.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     static readonly string prefs = Path.GetTempFileName();
     static readonly int pooledAtFirstHide;
     readonly StringWriter output = new StringWriter();
 
-    static JobTests()
+    static GameTests()
     {
         Example.Build();
         GameObject gold = ObjectPool.AddObject(ObjectType.Props, Prefab("Gold"));
@@ -20,7 +20,7 @@ public class JobTests
         pooledAtFirstHide = gold.transform.parent.childCount;
     }
 
-    public JobTests()
+    public GameTests()
     {
         Host.prefsFile = prefs;
         PlayerPrefs.DeleteAll();
